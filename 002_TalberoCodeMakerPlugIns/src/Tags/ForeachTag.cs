@@ -69,8 +69,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
         }
         /// <summary>
         /// Skips the first line and the last two, which are taken as the tag line and the closing
-        /// lines. The final Remove strips the trailing newline, which assumes a two-character
-        /// Environment.NewLine.
+        /// lines. The final Remove strips the trailing newline.
         /// </summary>
         private string GetTagContents(string[] lines)
         {
@@ -81,7 +80,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
                 {
                     sbuilder.AppendLine(lines[i]);
                 }
-                sbuilder = sbuilder.Remove(sbuilder.Length - 2, 2);
+                sbuilder = sbuilder.Remove(sbuilder.Length - Environment.NewLine.Length, Environment.NewLine.Length);
                 return sbuilder.ToString();
             }
             catch (Exception ex)
@@ -204,8 +203,10 @@ namespace Talbero.CodeMaker.PlugIns.Tags
                 int times = Properties.ContainsKey(ATTR_TIMES) ? Convert.ToInt32(Properties[ATTR_TIMES]) : 1;
                 for (int i = 0; i < times; i++)
                 {
-                    // Uses whichever template an earlier column or table loop left in the field;
-                    // it is null if no such loop has run on this instance.
+                    // Uses whichever template an earlier column or table loop left in the field, or
+                    // a table template when no such loop has run on this instance.
+                    if (template == null)
+                        template = new ForeachTableTemplate();
                     string str = template.ExecuteTempldateContents(null, contents, null, out fileName);
                     sbuilder.AppendLine(str);
                 }

@@ -10,7 +10,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
 {
     /// <summary>
     /// Renders a single value for the "c:value" tag: a stored variable or a column/table property,
-    /// then applies length, replace, prefix and suffix in that order.
+    /// then applies length, replace, rule, prefix and suffix in that order.
     /// </summary>
     public class ValueTag : TagSupport
     {
@@ -77,8 +77,8 @@ namespace Talbero.CodeMaker.PlugIns.Tags
             }
         }
         /// <summary>
-        /// Keys are matched against the lower-cased "name" attribute. "columnlength" has no entry
-        /// here, so asking for it throws KeyNotFoundException.
+        /// Keys are matched against the lower-cased "name" attribute; an unknown name throws
+        /// KeyNotFoundException.
         /// </summary>
         public IDictionary<string, ProcessHandler<ColumnModal>> DicProcessColumn
         {
@@ -92,6 +92,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
                     dicProcessColumn.Add(VALUE_COLUMN_COLUMNDESCRIPTION, new ProcessHandler<ColumnModal>(this.ProcessColumnDescription));
                     dicProcessColumn.Add(VALUE_COLUMN_TABLENAME, new ProcessHandler<ColumnModal>(this.ProcessColumnTableName));
                     dicProcessColumn.Add(VALUE_COLUMN_REFERENCETABLENAME, new ProcessHandler<ColumnModal>(this.ProcessColumnReferenceTableName));
+                    dicProcessColumn.Add(VALUE_COLUMN_COLUMNLENGTH, new ProcessHandler<ColumnModal>(this.ProcessColumnLength));
 
                 }
                 return dicProcessColumn;
@@ -159,12 +160,14 @@ namespace Talbero.CodeMaker.PlugIns.Tags
 
                 if (sbuilder.Length > 0)
                 {
-                    // Order matters: truncation and replacement act on the bare value before
-                    // prefix and suffix are added, so they never cut or rewrite the added text.
+                    // Order matters: truncation, replacement and the case rule act on the bare value
+                    // before prefix and suffix are added, so they never cut or rewrite the added text.
                     if (Properties.ContainsKey(ATTR_LENGTH) && DicProcessProperties.ContainsKey(ATTR_LENGTH))
                         DicProcessProperties[ATTR_LENGTH](sbuilder, value);
                     if (Properties.ContainsKey(ATTR_REPLACE) && DicProcessProperties.ContainsKey(ATTR_REPLACE))
                         DicProcessProperties[ATTR_REPLACE](sbuilder, value);
+                    if (Properties.ContainsKey(ATTR_RULE) && DicProcessProperties.ContainsKey(ATTR_RULE))
+                        DicProcessProperties[ATTR_RULE](sbuilder, value);
                     if (Properties.ContainsKey(ATTR_PREFIX) && DicProcessProperties.ContainsKey(ATTR_PREFIX))
                         DicProcessProperties[ATTR_PREFIX](sbuilder, value);
                     if (Properties.ContainsKey(ATTR_SUFFIX) && DicProcessProperties.ContainsKey(ATTR_SUFFIX))

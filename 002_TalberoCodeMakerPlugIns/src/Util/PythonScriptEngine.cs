@@ -62,7 +62,7 @@ namespace Talbero.CodeMaker.PlugIns.Util
         }
         public void AddVariable(string key, object value)
         {
-            ScriptEngine.SetVariable(ScriptScope, key, value);
+            ScriptScope.SetVariable(key, value);
         }
 
         /// <summary>
