@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.IO;
 using System.Linq;
 using Talbero.CodeMaker.Core.DB;
 using Talbero.CodeMaker.Core.Model;
@@ -92,6 +93,23 @@ namespace Talbero.CodeMaker.Tests
                 Assert.Throws<NotImplementedException>(() => plugIn.DbUtility.CloseConnection());
             }
             Assert.Throws<NotImplementedException>(() => new PlugIn2000().DbDal);
+        }
+
+        [Theory]
+        [InlineData("mssql2005", "Entity.template", "cs", 0xFF, "        private Customers m_customers;")]
+        [InlineData("mssql2005", "Mapping.template", "hbm.xml", 0xEF, "    <bag name=\"OrderLines\" inverse=\"true\">")]
+        [InlineData("mssql2000", "Mapping.template", "hbm.xml", 0xEF, "    <property name=\"CustomerId\" column=\"[CustomerId]\" />")]
+        public void ExampleHostWritesTheGeneratedFile(string databaseType, string template, string fileType, int firstByte, string line)
+        {
+            Connect(new PlugIn2000());
+            Connect(new PlugIn2005());
+            Environment.CurrentDirectory = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "../../../../.."));
+            string output = Path.Combine(Path.GetTempPath(), "codemaker-" + Guid.NewGuid());
+            Assert.Equal(0, Talbero.CodeMaker.Example.Program.Main(new[] { databaseType, "Sample", "Orders", "examples/CodeMakerExample/" + template, fileType, output }));
+            string file = Path.Combine(output, "Orders." + fileType);
+            Assert.Equal(firstByte, File.ReadAllBytes(file)[0]);
+            Assert.Contains(line, File.ReadAllLines(file));
+            Directory.Delete(output, true);
         }
     }
 }
