@@ -5,6 +5,9 @@ using Talbero.CodeMaker.Core.Model;
 using Talbero.CodeMaker.PlugIns.Templates;
 using Xunit;
 
+// The tests set the process's current folder, which the templates' script paths are read from.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace Talbero.CodeMaker.Tests
 {
     public class TemplateTests
