@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;
+using Talbero.CodeMaker.Core.Util;
 
 namespace Talbero.CodeMaker.Core.Tag
 {
@@ -11,7 +12,7 @@ namespace Talbero.CodeMaker.Core.Tag
     public abstract class TagSupport : ITag
     {
         private static Regex m_shortTag = new Regex(@"^\s*\$\{~([^}]*)\}");
-        private static Regex m_openTag = new Regex(@"<c:\w+((?:\s+[\w:.\-]+\s*=\s*""[^""]*"")*)\s*/?>");
+        private static Regex m_openTag = new Regex(@"<c:\w+(" + StringUtil.ATTRIBUTES_PATTERN + @")\s*/?>");
         private static Regex m_attribute = new Regex(@"([\w:.\-]+)\s*=\s*""([^""]*)""");
         private IDictionary<string, string> properties = new Dictionary<string, string>();
 

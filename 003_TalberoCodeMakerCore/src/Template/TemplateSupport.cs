@@ -11,7 +11,7 @@ namespace Talbero.CodeMaker.Core.Template
     public abstract class TemplateSupport : ITemplate
     {
         private static Regex m_fullTag = new Regex(StringUtil.FULL_TAG_PATTERN);
-        private static Regex m_beginTag = new Regex(@"<c:\w+(?:\s+[\w:.\-]+\s*=\s*""[^""]*"")*\s*>");
+        private static Regex m_beginTag = new Regex(@"<c:\w+" + StringUtil.ATTRIBUTES_PATTERN + @"\s*>");
         private static Regex m_endTag = new Regex(@"</c:\w+\s*>");
         private static Regex m_tagName = new Regex(@"\$\{~|<(c:\w+)");
 

@@ -10,9 +10,14 @@ namespace Talbero.CodeMaker.Core.Util
     public class StringUtil
     {
         /// <summary>
+        /// The attributes of a tag, each as attr="value", after the tag name.
+        /// </summary>
+        internal const string ATTRIBUTES_PATTERN = @"(?:\s+[\w:.\-]+\s*=\s*""[^""]*"")*";
+
+        /// <summary>
         /// A tag on one line, &lt;c:NAME attr="value" ... /&gt;, or a value in short, ${~name}.
         /// </summary>
-        internal const string FULL_TAG_PATTERN = @"<c:\w+(?:\s+[\w:.\-]+\s*=\s*""[^""]*"")*\s*/>|\$\{~[^}]*\}";
+        internal const string FULL_TAG_PATTERN = @"<c:\w+" + ATTRIBUTES_PATTERN + @"\s*/>|\$\{~[^}]*\}";
 
         private static Regex m_tag = new Regex("^(?:" + FULL_TAG_PATTERN + ")$");
 
