@@ -38,8 +38,9 @@ namespace Talbero.CodeMaker.Tests
             Assert.Equal(new[] { "OrderId", "CustomerId", "OrderDate", "Amount", "Remark" }, columns.Keys.ToArray());
             Assert.Equal(new[] { "System.Int32", "System.Int32", "System.DateTime", "System.Decimal", "System.String" }, columns.Values.Select(c => c.ColumnType).ToArray());
             Assert.Equal(new[] { "订单编号", "下单客户", "", "金额", "" }, columns.Values.Select(c => c.Description).ToArray());
-            Assert.Equal("System.Int64", schema.GetColumns("Sample", "OrderLines")["LineId"].ColumnType);
-            Assert.Equal("System.Double", schema.GetColumns("Sample", "OrderLines")["Discount"].ColumnType);
+            IDictionary<string, ColumnModal> lines = schema.GetColumns("Sample", "OrderLines");
+            Assert.Equal("System.Int64", lines["LineId"].ColumnType);
+            Assert.Equal("System.Double", lines["Discount"].ColumnType);
             Assert.Equal("System.Boolean", schema.GetColumns("Sample", "Customers")["IsActive"].ColumnType);
         }
 
