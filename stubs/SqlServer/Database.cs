@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
@@ -67,7 +68,8 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
 
         /// <summary>
         /// Runs SQLite SQL with @parameters. A result set's column types come from the declared
-        /// types; a column that has none (an expression) gets its type from its values.
+        /// types of the table columns; a column that has none (an expression) gets its type from
+        /// its values.
         /// </summary>
         public Result Execute(string sql, IDictionary<string, object> parameters)
         {
@@ -84,10 +86,11 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
                     {
                         Result result = new Result();
                         List<string> declared = new List<string>();
+                        DataTable schema = reader.FieldCount > 0 ? reader.GetSchemaTable() : null;
                         for (int i = 0; i < reader.FieldCount; i++)
                         {
                             result.Columns.Add(reader.GetName(i));
-                            declared.Add(reader.GetDataTypeName(i));
+                            declared.Add(DeclaredType(schema.Rows[i]));
                         }
                         while (reader.Read())
                         {
@@ -107,12 +110,29 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
         }
 
         /// <summary>
-        /// The TDS type of a declared SQL type. SQLite names a column without one by the storage
-        /// class of its value (INTEGER, REAL, TEXT, BLOB); such a column is typed by its values.
+        /// The type that a table column is declared with, as written in its CREATE TABLE; empty for
+        /// an expression and for a column declared without one.
+        /// </summary>
+        private string DeclaredType(DataRow column)
+        {
+            using (SqliteCommand command = connection.CreateCommand())
+            {
+                command.CommandText = "SELECT type FROM pragma_table_info(@table, @schema) WHERE name = @column";
+                command.Parameters.AddWithValue("@table", column["BaseTableName"]);
+                command.Parameters.AddWithValue("@schema", column["BaseSchemaName"]);
+                command.Parameters.AddWithValue("@column", column["BaseColumnName"]);
+                return command.ExecuteScalar() as string ?? string.Empty;
+            }
+        }
+
+        /// <summary>
+        /// The TDS type of a declared SQL Server type, in any case. A column without one is typed
+        /// by its values.
         /// </summary>
         private static string TypeOf(string declared, IList<object> values)
         {
-            if (declared == "INTEGER" || declared == "REAL" || declared == "TEXT" || declared == "BLOB")
+            string name = Regex.Match(declared.ToLowerInvariant(), @"^\s*(\w*)").Groups[1].Value;
+            if (name.Length == 0)
             {
                 if (values.Count > 0 && values.All(value => value is long))
                 {
@@ -120,8 +140,7 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
                 }
                 return values.Count > 0 && values.All(value => value is long || value is double) ? "float" : "nvarchar";
             }
-            string name = declared.ToLowerInvariant();
-            if (name == "bigint" || name == "bit" || name == "float" || name == "decimal" || name == "datetime")
+            if (new[] { "bigint", "smallint", "tinyint", "bit", "real", "float", "decimal", "datetime", "uniqueidentifier" }.Contains(name))
             {
                 return name;
             }
@@ -129,13 +148,17 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
             {
                 return "int";
             }
-            if (name == "real" || name == "double")
+            if (name == "double")
             {
                 return "float";
             }
             if (name.Contains("date") || name.Contains("time"))
             {
                 return "datetime";
+            }
+            if (name.Contains("binary") || name == "image")
+            {
+                return "varbinary";
             }
             return name == "numeric" || name.Contains("money") ? "decimal" : "nvarchar";
         }

@@ -11,7 +11,8 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
         public List<string> Columns { get; } = new List<string>();
 
         /// <summary>
-        /// int, bigint, bit, float, datetime, decimal or nvarchar.
+        /// int, bigint, smallint, tinyint, bit, real, float, datetime, decimal, uniqueidentifier,
+        /// varbinary or nvarchar.
         /// </summary>
         public List<string> Types { get; } = new List<string>();
 

@@ -17,6 +17,7 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
     {
         private const int PACKET_SIZE = 4096;
         private static readonly byte[] m_collation = { 0x09, 0x04, 0xD0, 0x00, 0x34 };
+        private static readonly Dictionary<string, byte> m_intSizes = new Dictionary<string, byte> { { "int", 4 }, { "bigint", 8 }, { "smallint", 2 }, { "tinyint", 1 } };
         private static readonly Regex m_use = new Regex(@"^use\s+(?:\[((?:[^\]]|\]\])+)\]|(\S+))$", RegexOptions.IgnoreCase);
         private static readonly Regex m_declare = new Regex(@"^declare\s+(@\w+)", RegexOptions.IgnoreCase);
         private static readonly Regex m_assign = new Regex(@"^select\s+(@\w+)\s*=\s*", RegexOptions.IgnoreCase);
@@ -321,13 +322,23 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
                 {
                     case "int":
                     case "bigint":
-                        writer.Write(new byte[] { 0x26, (byte)(result.Types[i] == "int" ? 4 : 8) });
+                    case "smallint":
+                    case "tinyint":
+                        writer.Write(new byte[] { 0x26, m_intSizes[result.Types[i]] });
                         break;
                     case "bit":
                         writer.Write(new byte[] { 0x68, 1 });
                         break;
+                    case "real":
                     case "float":
-                        writer.Write(new byte[] { 0x6D, 8 });
+                        writer.Write(new byte[] { 0x6D, (byte)(result.Types[i] == "real" ? 4 : 8) });
+                        break;
+                    case "uniqueidentifier":
+                        writer.Write(new byte[] { 0x24, 16 });
+                        break;
+                    case "varbinary":
+                        writer.Write((byte)0xA5);
+                        writer.Write((ushort)8000);
                         break;
                     case "datetime":
                         writer.Write(new byte[] { 0x6F, 8 });
@@ -358,7 +369,7 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
             CultureInfo invariant = CultureInfo.InvariantCulture;
             if (value == null)
             {
-                writer.Write(type == "nvarchar" ? new byte[] { 0xFF, 0xFF } : new byte[] { 0 });
+                writer.Write(type == "nvarchar" || type == "varbinary" ? new byte[] { 0xFF, 0xFF } : new byte[] { 0 });
                 return;
             }
             switch (type)
@@ -370,6 +381,26 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
                 case "bigint":
                     writer.Write((byte)8);
                     writer.Write(Convert.ToInt64(value, invariant));
+                    break;
+                case "smallint":
+                    writer.Write((byte)2);
+                    writer.Write(Convert.ToInt16(value, invariant));
+                    break;
+                case "tinyint":
+                    writer.Write(new byte[] { 1, Convert.ToByte(value, invariant) });
+                    break;
+                case "real":
+                    writer.Write((byte)4);
+                    writer.Write(Convert.ToSingle(value, invariant));
+                    break;
+                case "uniqueidentifier":
+                    writer.Write((byte)16);
+                    writer.Write((value is byte[] guid ? new Guid(guid) : Guid.Parse(Convert.ToString(value, invariant))).ToByteArray());
+                    break;
+                case "varbinary":
+                    byte[] bytes = value as byte[] ?? Encoding.UTF8.GetBytes(Convert.ToString(value, invariant));
+                    writer.Write((ushort)Math.Min(bytes.Length, 8000));
+                    writer.Write(bytes, 0, Math.Min(bytes.Length, 8000));
                     break;
                 case "bit":
                     writer.Write(new byte[] { 1, (byte)(Convert.ToInt64(value, invariant) != 0 ? 1 : 0) });

@@ -30,7 +30,7 @@ namespace Talbero.CodeMaker.Tests
         private static void AssertCommonSchema(IDBSchema schema)
         {
             Assert.Equal(new[] { "master", "Sample" }, schema.GetDatabases().Keys.ToArray());
-            Assert.Equal(new[] { "CustomerOrders", "Customers", "OrderLines", "Orders" }, schema.GetTableNames("Sample").ToArray());
+            Assert.Equal(new[] { "CustomerOrders", "Customers", "Items", "OrderLines", "Orders" }, schema.GetTableNames("Sample").ToArray());
             IDictionary<string, TableModal> tables = schema.GetTables("Sample", new[] { "Orders" });
             Assert.Equal("订单", tables["Orders"].TableDescription);
             Assert.Null(tables["OrderLines"].TableDescription);
@@ -42,6 +42,8 @@ namespace Talbero.CodeMaker.Tests
             Assert.Equal("System.Int64", lines["LineId"].ColumnType);
             Assert.Equal("System.Double", lines["Discount"].ColumnType);
             Assert.Equal("System.Boolean", schema.GetColumns("Sample", "Customers")["IsActive"].ColumnType);
+            Assert.Equal(new[] { "System.Int32", "System.Single", "System.String", "System.Int32", "System.String", "System.Decimal", "System.Byte[]", "System.Int16", "System.Byte", "System.Guid" },
+                schema.GetColumns("Sample", "Items").Values.Select(c => c.ColumnType).ToArray());
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 -- Sample database of the SQL Server stand-in (SQLite SQL): customers, their orders and the order
--- lines joined by foreign keys, a view over them, and descriptions in sysdescriptions.
+-- lines joined by foreign keys, a view over them, items of the other column types, and
+-- descriptions in sysdescriptions.
 CREATE TABLE Customers (
     CustomerId int NOT NULL PRIMARY KEY,
     Name nvarchar(50) NOT NULL,
@@ -24,6 +25,19 @@ CREATE TABLE OrderLines (
     Discount float NULL
 );
 
+CREATE TABLE Items (
+    Id integer NOT NULL PRIMARY KEY,
+    Weight real NULL,
+    Note text NULL,
+    Qty INTEGER NOT NULL,
+    Code char(4) NOT NULL,
+    Price money NULL,
+    Picture varbinary(100) NULL,
+    Small smallint NULL,
+    Tiny tinyint NULL,
+    Ref uniqueidentifier NULL
+);
+
 CREATE VIEW CustomerOrders AS
 SELECT c.Name, o.OrderId, o.OrderDate, o.Amount
 FROM Customers c JOIN Orders o ON o.CustomerId = c.CustomerId;
@@ -31,6 +45,7 @@ FROM Customers c JOIN Orders o ON o.CustomerId = c.CustomerId;
 INSERT INTO Customers VALUES (1, '张三', 'zhangsan@example.com', 1, '2024-01-05 10:00:00');
 INSERT INTO Orders VALUES (1, 1, '2024-02-01 09:30:00', 120.50, NULL);
 INSERT INTO OrderLines VALUES (1, 1, 'Keyboard', 2, 0.1);
+INSERT INTO Items VALUES (1, 1.5, 'Note', 3, 'A001', 9.99, x'0102', 7, 255, '3f2504e0-4f89-11d3-9a0c-0305e82c3301');
 
 INSERT INTO sysdescriptions (tablename, columnname, value) VALUES
     ('Customers', NULL, '客户'),
