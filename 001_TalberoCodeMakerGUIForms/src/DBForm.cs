@@ -165,6 +165,8 @@ namespace Talbero.CodeMaker.GUI.Forms
         private void btnSave_Click(object sender, EventArgs e)
         {
             DBModal modal = this.GetSelectedServer();
+            // Nothing is saved, and no success shown, while no database type is selected.
+            if (modal.DatabaseType == null) return;
             // The string from modal.ToString() is saved under the type key. pnlDb_VisibleChanged
             // reads it back through GetConnString into a DBModal, so both sides must agree on its
             // format.

@@ -13,8 +13,9 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
     /// system catalog (sysobjects, syscolumns, sysforeignkeys, sysproperties, sysdatabases and the
     /// sys_ forms of the sys. views) is a set of temporary views over SQLite's own schema, so it
     /// always shows the tables, views, columns, declared types, NOT NULL and foreign keys that are
-    /// there. Descriptions of tables and columns are the rows that the data script puts in
-    /// sysdescriptions (tablename, columnname or NULL for the table, value).
+    /// there; every object belongs to dbo. Descriptions of tables and columns are the rows that the
+    /// data script puts in sysdescriptions (tablename, columnname or NULL for the table, the
+    /// property's name, MS_Description unless given, value).
     /// </summary>
     public class Database
     {
@@ -22,15 +23,15 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
         {
             "CREATE TEMP TABLE sysdatabases (dbid int NOT NULL, name nvarchar(128) NOT NULL)",
             "CREATE TEMP VIEW sys_databases AS SELECT name, dbid AS database_id FROM sysdatabases",
-            "CREATE TEMP VIEW sysobjects AS SELECT rowid AS id, name, CASE WHEN type = 'view' THEN 'V' WHEN name = 'sysdescriptions' THEN 'S' ELSE 'U' END AS type FROM main.sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite%'",
-            "CREATE TEMP VIEW sys_objects AS SELECT id AS object_id, name, type FROM sysobjects",
+            "CREATE TEMP VIEW sysobjects AS SELECT rowid AS id, name, 1 AS uid, CASE WHEN type = 'view' THEN 'V' WHEN name = 'sysdescriptions' THEN 'S' ELSE 'U' END AS type FROM main.sqlite_master WHERE type IN ('table', 'view') AND name NOT LIKE 'sqlite%'",
+            "CREATE TEMP VIEW sys_objects AS SELECT id AS object_id, name, uid AS schema_id, type FROM sysobjects",
             "CREATE TEMP VIEW syscolumns AS SELECT o.id AS id, c.cid + 1 AS colid, c.name AS name, column_length(c.type) AS length, 1 - c.\"notnull\" AS isnullable FROM sysobjects o JOIN pragma_table_info(o.name) c",
             "CREATE TEMP VIEW sysforeignkeys AS SELECT o.id AS fkeyid, r.id AS rkeyid, (SELECT k.colid FROM syscolumns k WHERE k.id = o.id AND k.name = f.\"from\") AS fkey, "
                 + "(SELECT c.cid + 1 FROM pragma_table_info(r.name) c WHERE c.name = f.\"to\" OR (f.\"to\" IS NULL AND c.pk = 1)) AS rkey, f.seq + 1 AS keyno "
                 + "FROM sysobjects o JOIN pragma_foreign_key_list(o.name) f JOIN sysobjects r ON r.name = f.\"table\" COLLATE NOCASE",
-            "CREATE TEMP VIEW sysproperties AS SELECT o.id AS id, coalesce(c.colid, 0) AS smallid, CASE WHEN c.colid IS NULL THEN 3 ELSE 4 END AS type, 'MS_Description' AS name, d.value AS value "
+            "CREATE TEMP VIEW sysproperties AS SELECT o.id AS id, coalesce(c.colid, 0) AS smallid, CASE WHEN c.colid IS NULL THEN 3 ELSE 4 END AS type, d.name AS name, d.value AS value "
                 + "FROM main.sysdescriptions d JOIN sysobjects o ON o.name = d.tablename LEFT JOIN syscolumns c ON c.id = o.id AND c.name = d.columnname "
-                + "WHERE d.columnname IS NULL OR c.colid IS NOT NULL ORDER BY 1, 2",
+                + "WHERE d.columnname IS NULL OR c.colid IS NOT NULL ORDER BY 1, 2, d.rowid",
             "CREATE TEMP VIEW sys_extended_properties AS SELECT 1 AS class, id AS major_id, smallid AS minor_id, name, value FROM sysproperties"
         };
 
@@ -42,7 +43,9 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
             connection = new SqliteConnection("Data Source=:memory:");
             connection.Open();
             connection.CreateFunction<string, int>("column_length", ColumnLength);
-            Execute("CREATE TABLE sysdescriptions (tablename nvarchar(128) NOT NULL, columnname nvarchar(128) NULL, value nvarchar(4000) NOT NULL)", null);
+            connection.CreateFunction<long, string>("user_name", id => id == 1 ? "dbo" : null);
+            connection.CreateFunction<long, string>("schema_name", id => id == 1 ? "dbo" : null);
+            Execute("CREATE TABLE sysdescriptions (tablename nvarchar(128) NOT NULL, columnname nvarchar(128) NULL, name nvarchar(128) NOT NULL DEFAULT 'MS_Description', value nvarchar(4000) NOT NULL)", null);
             if (script != null)
             {
                 Execute(script, null);

@@ -48,12 +48,13 @@ namespace Talbero.CodeMaker.Stubs.SqlServer
         }
 
         /// <summary>
-        /// sys.objects becomes sys_objects, dbo.syscolumns becomes syscolumns, and "select top N
-        /// ..." becomes "select ... limit N", the limit closing the (sub)query that the top opens.
+        /// sys.objects becomes sys_objects, dbo.syscolumns and [dbo].[Orders] lose their dbo, and
+        /// "select top N ..." becomes "select ... limit N", the limit closing the (sub)query that
+        /// the top opens.
         /// </summary>
         public static string Translate(string statement)
         {
-            string sql = Regex.Replace(statement, @"\bdbo\.", string.Empty, RegexOptions.IgnoreCase);
+            string sql = Regex.Replace(statement, @"(\bdbo|\[dbo\])\.", string.Empty, RegexOptions.IgnoreCase);
             sql = Regex.Replace(sql, @"\bsys\.(\w+)", "sys_$1", RegexOptions.IgnoreCase);
             Match top;
             while ((top = m_top.Match(sql)).Success)

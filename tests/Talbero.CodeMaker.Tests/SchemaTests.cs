@@ -31,7 +31,8 @@ namespace Talbero.CodeMaker.Tests
         {
             Assert.Equal(new[] { "master", "Sample" }, schema.GetDatabases().Keys.ToArray());
             Assert.Equal(new[] { "CustomerOrders", "Customers", "Items", "OrderLines", "Orders" }, schema.GetTableNames("Sample").ToArray());
-            IDictionary<string, TableModal> tables = schema.GetTables("Sample", new[] { "Orders" });
+            IDictionary<string, TableModal> tables = schema.GetTables("Sample", new[] { "Orders", "OrderLines" });
+            Assert.Equal(new[] { "OrderLines", "Orders" }, tables.Keys.ToArray());
             Assert.Equal("订单", tables["Orders"].TableDescription);
             Assert.Null(tables["OrderLines"].TableDescription);
             IDictionary<string, ColumnModal> columns = schema.GetColumns("Sample", "Orders");
@@ -67,12 +68,11 @@ namespace Talbero.CodeMaker.Tests
             IDictionary<string, ColumnModal> columns = plugIn.DbSchema.GetColumns("Sample", "Orders");
             ColumnModal customer = columns["CustomerId"];
             Assert.Equal(4, customer.Length);
-            // The plug-in sets IsNull when syscolumns.isnullable is 0, as for this NOT NULL column.
-            Assert.True(customer.IsNull);
+            Assert.False(customer.IsNull);
             Assert.Equal("Customers", customer.ReferenceTableName);
             Assert.Equal("CustomerId", customer.ReferenceColumnName);
             Assert.Equal(400, columns["Remark"].Length);
-            Assert.False(columns["Remark"].IsNull);
+            Assert.True(columns["Remark"].IsNull);
             Assert.Null(columns["OrderId"].ReferenceTableName);
             Assert.Null(columns["OrderId"].ReferenceColumnName);
         }

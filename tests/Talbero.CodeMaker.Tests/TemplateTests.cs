@@ -91,7 +91,8 @@ namespace Talbero.CodeMaker.Tests
         [InlineData("<c:foreach item=\"column\" length=\"2\">|${~columnName}=${~columnLength}|</c:foreach>", "OrderId=0|CustomerId=0||")]
         [InlineData("<c:foreach item=\"column\" startIndex=\"x\" length=\"x\">|${~columnName}|</c:foreach>|end", "|end|")]
         [InlineData("<c:value name=\"tableName\" prefix=\"I\" rule=\"camel\" /> <c:value name=\"tableName\" rule=\"pascal\" replace=\"O,o\" /> <c:value key=\"none\" prefix=\"p\" />", "Iorders Orders |")]
-        [InlineData("a|<c:variable key=\"k\" value=\"v\" />|<c:value key=\"k\" name=\"tableName\" />|<c:foreach item=\"text\">|never closed", "a|v|")]
+        [InlineData("<c:value name=\"tableName\" length=\"2\" />,<c:value name=\"tableName\" length=\"-9\" />", "Orders,Orders|")]
+        [InlineData("a|<c:variable key=\"k\" value=\"v\" /><c:filename name=\"f\" />|<c:value key=\"k\" name=\"tableName\" />|<c:foreach item=\"text\">|never closed", "a|v|")]
         public void TagsRenderAsTheirAttributesSay(string contents, string expected)
         {
             Assert.Equal(expected.Replace("|", Environment.NewLine), Render(contents));

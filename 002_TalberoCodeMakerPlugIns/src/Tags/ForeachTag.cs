@@ -51,11 +51,11 @@ namespace Talbero.CodeMaker.PlugIns.Tags
         {
             try
             {
-                // Expects at least an opening line, one body line and closing lines. Fewer than 3
-                // lines yields nothing.
+                // Expects at least an opening line, one body line and closing lines. Fewer than 4
+                // lines, as for an empty body, yields nothing.
                 string[] lines = tagStr.Split(new string[] { Environment.NewLine }, StringSplitOptions.None);
 
-                if (lines.Length < 3)
+                if (lines.Length < 4)
                     return string.Empty;
                 this.InitProperties(lines[0]);
                 string contents = GetTagContents(lines);

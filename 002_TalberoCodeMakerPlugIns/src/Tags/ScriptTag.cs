@@ -99,7 +99,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
                     }
                     // "Columns" is special: it receives the table's column names as a string array
                     // in dictionary order. When value is not a TableModal, no variable is set.
-                    if (parameterKV[0] == "Columns")
+                    if (parameterKV[0].Trim() == "Columns")
                     {
                         TableModal table = value as TableModal;
                         if (table != null)

@@ -242,7 +242,8 @@ namespace Talbero.CodeMaker.PlugIns.Tags
         }
         /// <summary>
         /// Length is added to the current size, so only a negative number shortens: "OrderId" with
-        /// length=-2 leaves "Order". A non-numeric value does nothing.
+        /// length=-2 leaves "Order". A non-numeric or positive value, or one that would cut more than
+        /// the whole text, does nothing.
         /// </summary>
         private void ProcessLength(StringBuilder sb, object value)
         {
@@ -254,7 +255,8 @@ namespace Talbero.CodeMaker.PlugIns.Tags
                     if (int.TryParse(Properties[ATTR_LENGTH], out length))
                     {
                         length = sb.Length + length;
-                        sb.Remove(length, sb.Length - length);
+                        if (length >= 0 && length < sb.Length)
+                            sb.Remove(length, sb.Length - length);
                     }
                 }
             }

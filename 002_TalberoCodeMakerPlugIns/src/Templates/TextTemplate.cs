@@ -65,6 +65,7 @@ namespace Talbero.CodeMaker.PlugIns.Templates
                         {
                             bufferSb.AppendLine(templateLine);
                             tags = GetTags(templateLine);
+                            bool lineBreakRemoved = false;
                             foreach (string tmpTag in tags)
                             {
                                 tag = tmpTag;
@@ -80,11 +81,12 @@ namespace Talbero.CodeMaker.PlugIns.Templates
                                 bufferSb = bufferSb.Replace(tag, processTagResult);
                                 // An empty result, such as a file-name tag's, removes the line
                                 // break written after the previous output line, so the tag line
-                                // leaves no blank line behind. This happens once per empty tag, so
-                                // two on one line remove two breaks.
-                                if (processTagResult.Length == 0 && sb.Length > 0)
+                                // leaves no blank line behind. This happens once per line, however
+                                // many empty tags it holds.
+                                if (processTagResult.Length == 0 && sb.Length > 0 && !lineBreakRemoved)
                                 {
                                     sb = sb.Remove(sb.Length - Environment.NewLine.Length, Environment.NewLine.Length);
+                                    lineBreakRemoved = true;
                                 }
                             }
                             // The buffered line already ends with a line break from AppendLine, so

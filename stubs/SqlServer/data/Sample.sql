@@ -1,6 +1,6 @@
 -- Sample database of the SQL Server stand-in (SQLite SQL): customers, their orders and the order
 -- lines joined by foreign keys, a view over them, items of the other column types, and
--- descriptions in sysdescriptions.
+-- descriptions and another property in sysdescriptions.
 CREATE TABLE Customers (
     CustomerId int NOT NULL PRIMARY KEY,
     Name nvarchar(50) NOT NULL,
@@ -53,4 +53,6 @@ INSERT INTO sysdescriptions (tablename, columnname, value) VALUES
     ('Orders', NULL, '订单'),
     ('Orders', 'OrderId', '订单编号'),
     ('Orders', 'CustomerId', '下单客户'),
-    ('Orders', 'Amount', '金额');
+    ('Orders', 'Amount', '金额'),
+    ('OrderLines', 'Product', '商品');
+INSERT INTO sysdescriptions (tablename, columnname, name, value) VALUES ('Orders', 'Amount', 'Format', '0.00');

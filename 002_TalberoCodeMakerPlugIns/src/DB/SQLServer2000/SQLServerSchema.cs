@@ -68,8 +68,8 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2000
         }
 
         /// <summary>
-        /// Lists every table and view in the database. Each one opens another connection to fetch
-        /// its description.
+        /// Lists the tables and views named in tableNames, or all of them when it is null. Each one
+        /// opens another connection to fetch its description.
         /// </summary>
         public IDictionary<string, TableModal> GetTables(string databaseName, string[] tableNames)
         {
@@ -87,6 +87,8 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2000
                 {
                     table = new TableModal();
                     table.TableName = reader[0].ToString();
+                    if (tableNames != null && !tableNames.Contains(table.TableName))
+                        continue;
                     table.DatabaseName = databaseName;
                     // This runs on a separate connection while this reader is still open.
                     tableDescription = GetTableDescription(databaseName, table.TableName);
@@ -114,14 +116,17 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2000
             IDictionary<string, ColumnModal> list = new Dictionary<string, ColumnModal>();
             DataTable dtb = new DataTable();
 
-            // "top 0" returns columns but no rows, so only the schema is filled. A closing bracket
-            // is doubled so the name stays inside the brackets, for example a]b becomes [a]]b]. A
-            // null name gives [].
-            string sql = string.Format("select top 0 * from [{0}]", (tableName ?? string.Empty).Replace("]", "]]"));
+            // "top 0" returns columns but no rows, so only the schema is filled. The table is named
+            // with its owner. A closing bracket is doubled so each name stays inside its brackets,
+            // for example a]b becomes [a]]b]. A null or unknown table has no owner, which gives [].
+            string sql = "select top 0 * from [{0}].[{1}]";
             using (SqlConnection conn = (SqlConnection)GetConnection())
             {
                 conn.Open();
                 conn.ChangeDatabase(databaseName);
+                SqlCommand cmd = new SqlCommand("select user_name(uid) from sysobjects where name=@tableName", conn);
+                cmd.Parameters.AddWithValue("@tableName", (object)tableName ?? DBNull.Value);
+                sql = string.Format(sql, Convert.ToString(cmd.ExecuteScalar()).Replace("]", "]]"), (tableName ?? string.Empty).Replace("]", "]]"));
                 SqlDataAdapter adp = new SqlDataAdapter(sql, conn);
                 adp.Fill(dtb);
 
@@ -150,10 +155,10 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2000
             try
             {
                 string description = null;
-                // Every property stored under the object's id matches. Only the first row read is
-                // used, and the result stays null when no row is found.
+                // smallid 0 keeps the table's own properties, not its columns'. Only the first row
+                // read is used, and the result stays null when no row is found.
                 string sql =
-                    @"select value from dbo.sysproperties where id = (select id from sysobjects where name=@tableName) ";
+                    @"select value from dbo.sysproperties where id = (select id from sysobjects where name=@tableName) and smallid = 0 ";
 
                 using (SqlConnection conn = (SqlConnection)GetConnection())
                 {

@@ -80,8 +80,8 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
 
         /// <summary>
         /// Runs in three passes over separate connections: load every table and view, then record
-        /// which tables reference each one, then fill the referencing column. The tableNames
-        /// argument is not used; all tables and views are returned.
+        /// which tables reference each one, then fill the referencing column. Only the tables and
+        /// views named in tableNames are returned, or all of them when it is null.
         /// </summary>
         public IDictionary<string, TableModal> GetTables(string databaseName, string[] tableNames)
         {
@@ -193,6 +193,8 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
                     }
                     connection.Close();
                 }
+                if (tableNames != null)
+                    resultSet = resultSet.Where(item => tableNames.Contains(item.Key)).ToDictionary(item => item.Key, item => item.Value);
                 return resultSet;
             }
             catch (Exception e)
@@ -202,9 +204,8 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
         }
 
         /// <summary>
-        /// Keyed by column name. Column ordinals from the result set are shifted by one to match
-        /// the colid keys of the lookup maps; for example the third result column, ordinal 2, maps
-        /// to colid 3. This assumes colids run 1..n without gaps.
+        /// Keyed by column name. Each result column is matched by name to its colid, the key of the
+        /// lookup maps, since a dropped column leaves a gap in the colids.
         /// </summary>
         public IDictionary<string, ColumnModal> GetColumns(string databaseName, string tableName)
         {
@@ -213,13 +214,16 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
                 IDictionary<string, ColumnModal> columns = new Dictionary<string, ColumnModal>();
                 //设置数据集约束
                 DataTable schemaTable = new DataTable();
-                // "top 0" returns no rows but still yields the column names and CLR types; "]" is
-                // doubled so the name stays inside the bracket quoting.
-                string sqlQuery = string.Format("select top 0 * from [{0}]", tableName.Replace("]", "]]"));
+                // "top 0" returns no rows but still yields the column names and CLR types. The table
+                // is named with its schema; "]" is doubled so each name stays inside its brackets.
+                string sqlQuery = "select top 0 * from [{0}].[{1}]";
                 using (SqlConnection connection = (SqlConnection)GetConnection())
                 {
                     connection.Open();
                     connection.ChangeDatabase(databaseName);
+                    SqlCommand cmdSchema = new SqlCommand("select schema_name(schema_id) from sys.objects where [name] = @TableName", connection);
+                    cmdSchema.Parameters.AddWithValue("@TableName", (object)tableName ?? DBNull.Value);
+                    sqlQuery = string.Format(sqlQuery, Convert.ToString(cmdSchema.ExecuteScalar()).Replace("]", "]]"), tableName.Replace("]", "]]"));
                     SqlDataAdapter dataAdapter = new SqlDataAdapter(sqlQuery, connection);
                     dataAdapter.Fill(schemaTable);
                 }
@@ -261,8 +265,6 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
                     cmdReferenceColumn.Parameters.Add(paramReferenceTable);
                     cmdReferenceColumn.Parameters.Add(paramReferenceColumn);
 
-                    // Indexed by colid without a ContainsKey check, so a column whose colid
-                    // differs from ordinal+1 throws KeyNotFoundException.
                     IDictionary<int, ColumnModal> columnLengthAndIsNull = GetColumnLengthAndIsNull(databaseName, tableName);
 
                     //开始处理数据集的列
@@ -273,12 +275,13 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
                         column.ColumnName = dc.ColumnName;
                         column.ColumnType = dc.DataType.ToString();
                         column.TableName = tableName;
+                        int columnId = columnLengthAndIsNull.First(item => item.Value.ColumnName == dc.ColumnName).Key;
                         // Description falls back to empty string when the column has no extended
                         // property.
-                        column.Description = columnDescriptions.ContainsKey(dc.Ordinal+1) ? columnDescriptions[dc.Ordinal + 1] : string.Empty;
+                        column.Description = columnDescriptions.ContainsKey(columnId) ? columnDescriptions[columnId] : string.Empty;
                         //len值与默认空值
-                        column.Length = columnLengthAndIsNull[dc.Ordinal+1].Length;
-                        column.IsNull = columnLengthAndIsNull[dc.Ordinal+1].IsNull;
+                        column.Length = columnLengthAndIsNull[columnId].Length;
+                        column.IsNull = columnLengthAndIsNull[columnId].IsNull;
 
                         //提取引用关系
                         cmdReferenceTable.Parameters["@ColumnName"].Value = column.ColumnName;
@@ -302,18 +305,18 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
 
         /// <summary>
         /// Maps minor_id to description. minor_id 0 is the table's own property, which shares the
-        /// key space with column ids starting at 1. A column carrying two extended properties
-        /// throws on the duplicate Add.
+        /// key space with column ids starting at 1. When a column carries several properties, the
+        /// first row read is kept.
         /// </summary>
         private IDictionary<int, string> GetColumnDescription(string databaseName, string tableName)
         {
             try
             {
                 IDictionary<int, string> columnDescriptions = new Dictionary<int, string>();
-                // No filter on property name, so any extended property on the table counts as a
-                // description.
+                // No filter on property name, so any extended property on the table or its columns
+                // (class 1, not an index or parameter) counts as a description.
                 string sqlQuery = "select minor_id,value from sys.extended_properties "
-                    + "where major_id = (select object_id from sys.objects where [name]=@TableName )";
+                    + "where class = 1 and major_id = (select object_id from sys.objects where [name]=@TableName )";
                 using (SqlConnection connection = (SqlConnection)GetConnection())
                 {
                     connection.Open();
@@ -325,7 +328,8 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
                     SqlDataReader sdr = cmd.ExecuteReader();
                     while (sdr.Read())
                     {
-                        columnDescriptions.Add((int)sdr["minor_id"], sdr["value"].ToString());
+                        if (!columnDescriptions.ContainsKey((int)sdr["minor_id"]))
+                            columnDescriptions.Add((int)sdr["minor_id"], sdr["value"].ToString());
                     }
                     sdr.Close();
                 }
@@ -338,7 +342,7 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
         }
 
         /// <summary>
-        /// Maps colid to a ColumnModal carrying only Length and IsNull.
+        /// Maps colid to a ColumnModal carrying only ColumnName, Length and IsNull.
         /// </summary>
         private IDictionary<int, ColumnModal> GetColumnLengthAndIsNull(string databaseName, string tableName)
         {
@@ -346,7 +350,7 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
             {
                 IDictionary<int, ColumnModal> columnLengthAndIsNull = new Dictionary<int, ColumnModal>();
                 //len值
-                string sqlQuery = "select [colId],[length], [isnullable] from syscolumns where [id] = \r\n"
+                string sqlQuery = "select [colId],[name],[length], [isnullable] from syscolumns where [id] = \r\n"
                     + "(select [id] from sysobjects where [name] = @TableName)";
                 using (SqlConnection connection = (SqlConnection)GetConnection())
                 {
@@ -361,10 +365,10 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
                     {
                         int columndId = Convert.ToInt32(sdr["colId"]);
                         ColumnModal model = new ColumnModal();
+                        model.ColumnName = sdr["name"].ToString();
                         model.Length = Convert.ToInt32(sdr["length"]);
-                        // Sets IsNull to true when isnullable is 0 and false otherwise; callers
-                        // receive the flag as given here.
-                        model.IsNull = Convert.ToInt32(sdr["isnullable"]) == 0 ? true : false;
+                        // IsNull is true for a nullable column, whose isnullable is 1.
+                        model.IsNull = Convert.ToInt32(sdr["isnullable"]) == 0 ? false : true;
                         columnLengthAndIsNull.Add(columndId, model);
                     }
                     sdr.Close();
