@@ -28,7 +28,7 @@ namespace Talbero.CodeMaker.Example
             TableModal table = plugIn.DbSchema.GetTables(args[1], new string[] { args[2] })[args[2]];
             table.Columns = plugIn.DbSchema.GetColumns(args[1], args[2]);
             string fileName;
-            string code = new TextTemplate().ExecuteTempldate(args[3], table, out fileName);
+            string code = new TextTemplate().ExecuteTemplate(args[3], table, out fileName);
 
             Directory.CreateDirectory(args[5]);
             string path = Path.Combine(args[5], (fileName ?? args[2]).Trim() + "." + file.FileExt);

@@ -48,7 +48,7 @@ namespace Talbero.CodeMaker.Tests
         private static string Render(string contents)
         {
             string fileName;
-            return new TextTemplate().ExecuteTempldateContents("inline", contents.Replace("|", Environment.NewLine), Orders(), out fileName);
+            return new TextTemplate().ExecuteTemplateContents("inline", contents.Replace("|", Environment.NewLine), Orders(), out fileName);
         }
 
         [Fact]
@@ -56,7 +56,7 @@ namespace Talbero.CodeMaker.Tests
         {
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             string fileName;
-            string result = new TextTemplate().ExecuteTempldate("data/Entity.template", Orders(), out fileName);
+            string result = new TextTemplate().ExecuteTemplate("data/Entity.template", Orders(), out fileName);
             Assert.Equal("Orders" + Environment.NewLine, fileName);
             Assert.Equal(Lines(
                 "//",
@@ -114,8 +114,8 @@ namespace Talbero.CodeMaker.Tests
         public void MissingTemplateFileThrows()
         {
             string fileName;
-            Assert.Throws<FileNotFoundException>(() => new TextTemplate().ExecuteTempldate("no-such.template", Orders(), out fileName));
-            Assert.Throws<NotImplementedException>(() => new ForeachColumnTemplate().ExecuteTempldate("data/Entity.template", Orders(), out fileName));
+            Assert.Throws<FileNotFoundException>(() => new TextTemplate().ExecuteTemplate("no-such.template", Orders(), out fileName));
+            Assert.Throws<NotImplementedException>(() => new ForeachColumnTemplate().ExecuteTemplate("data/Entity.template", Orders(), out fileName));
         }
     }
 }

@@ -11,8 +11,8 @@ namespace Talbero.CodeMaker.Core.Template
             get;
         }
 
-        string ExecuteTempldate(string templatePath, object value, out string fileName);
+        string ExecuteTemplate(string templatePath, object value, out string fileName);
 
-        string ExecuteTempldateContents(string templatePath, string contents, object value, out string fileName);
+        string ExecuteTemplateContents(string templatePath, string contents, object value, out string fileName);
     }
 }

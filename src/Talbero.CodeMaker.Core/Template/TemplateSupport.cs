@@ -20,9 +20,9 @@ namespace Talbero.CodeMaker.Core.Template
             get;
         }
 
-        public abstract string ExecuteTempldate(string templatePath, object value, out string fileName);
+        public abstract string ExecuteTemplate(string templatePath, object value, out string fileName);
 
-        public abstract string ExecuteTempldateContents(string templatePath, string contents, object value, out string fileName);
+        public abstract string ExecuteTemplateContents(string templatePath, string contents, object value, out string fileName);
 
         /// <summary>
         /// The one-line tags of a line, in order. A ${~...} inside a tag's attribute belongs to

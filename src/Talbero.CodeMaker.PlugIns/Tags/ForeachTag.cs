@@ -155,7 +155,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
                     {
                         continue;
                     }
-                    string str = this.template.ExecuteTempldateContents(null, contents, item, out fileName);
+                    string str = this.template.ExecuteTemplateContents(null, contents, item, out fileName);
                     // Columns whose body rendered empty are left out, so no blank lines appear.
                     if(str.Length==0)
                         continue;
@@ -181,7 +181,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
                 this.template = new ForeachTableTemplate();
                 foreach (TableModal extraTable in table.ExtraTable.Values)
                 {
-                    string str = this.template.ExecuteTempldateContents(null, contents, extraTable, out fileName);
+                    string str = this.template.ExecuteTemplateContents(null, contents, extraTable, out fileName);
                    if( str.Length==0)
                        continue;
                     sbuilder.AppendLine(str);
@@ -207,7 +207,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
                     // a table template when no such loop has run on this instance.
                     if (template == null)
                         template = new ForeachTableTemplate();
-                    string str = template.ExecuteTempldateContents(null, contents, null, out fileName);
+                    string str = template.ExecuteTemplateContents(null, contents, null, out fileName);
                     sbuilder.AppendLine(str);
                 }
                 return sbuilder.ToString();

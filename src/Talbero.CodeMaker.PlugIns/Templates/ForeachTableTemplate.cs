@@ -16,12 +16,12 @@ namespace Talbero.CodeMaker.PlugIns.Templates
             get { return "foreach模板"; }
         }
 
-        public override string ExecuteTempldate(string templatePath, object value, out string fileName)
+        public override string ExecuteTemplate(string templatePath, object value, out string fileName)
         {
             throw new Exception("The method or operation is not implemented.");
         }
 
-        public override string ExecuteTempldateContents(string templatePath, string contents, object value, out string fileName)
+        public override string ExecuteTemplateContents(string templatePath, string contents, object value, out string fileName)
         {
             try
             {

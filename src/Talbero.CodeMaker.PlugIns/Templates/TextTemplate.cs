@@ -29,7 +29,7 @@ namespace Talbero.CodeMaker.PlugIns.Templates
         /// found wins. A block that never reaches an end tag stays buffered and is left out of the
         /// result.
         /// </summary>
-        public override string ExecuteTempldateContents(string templatePath, string contents, object value, out string fileName)
+        public override string ExecuteTemplateContents(string templatePath, string contents, object value, out string fileName)
         {
             try
             {
@@ -129,7 +129,7 @@ namespace Talbero.CodeMaker.PlugIns.Templates
             }
         }
 
-        public override string ExecuteTempldate(string templatePath, object value, out string fileName)
+        public override string ExecuteTemplate(string templatePath, object value, out string fileName)
         {
             try
             {
@@ -140,7 +140,7 @@ namespace Talbero.CodeMaker.PlugIns.Templates
                     sr.Close();
                 }
 
-               return ExecuteTempldateContents(templatePath, templateText, value, out fileName);
+               return ExecuteTemplateContents(templatePath, templateText, value, out fileName);
             }
             catch (Exception ex)
             {
