@@ -153,7 +153,7 @@ namespace Talbero.CodeMaker.GUI.Forms
                 // is shown.
                 flg = DBMgt.MSSQL_TestConnection(modal.ToString());
             }
-            if (flg) MessageHelper.ShowInfomation("提示", "数据库连接成功");
+            if (flg) MessageHelper.ShowInformation("提示", "数据库连接成功");
             else MessageHelper.ShowWarning("错误", "数据库连接失败");  
         }
 
@@ -171,7 +171,7 @@ namespace Talbero.CodeMaker.GUI.Forms
             // reads it back through GetConnString into a DBModal, so both sides must agree on its
             // format.
             this.opXml.SetConnString(modal.DatabaseType, modal.ToString());
-            MessageHelper.ShowInfomation("提示", "数据库配置保存成功");
+            MessageHelper.ShowInformation("提示", "数据库配置保存成功");
         }
 
         /// <summary>

@@ -12,7 +12,7 @@ namespace Talbero.CodeMaker.GUI.Utils
         /// </summary>
         /// <param name="title">标题</param>
         /// <param name="text">内容</param>
-        public static void ShowInfomation(string title, string text)
+        public static void ShowInformation(string title, string text)
         {
             MessageBox.Show(text, title, MessageBoxButtons.OK, MessageBoxIcon.Information);
         }
