@@ -383,7 +383,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
             }
         }
         /// <summary>
-        /// Maps the database type through UseDataType.DateTypes where an entry exists, otherwise
+        /// Maps the database type through UseDataType.DataTypes where an entry exists, otherwise
         /// uses the raw type; type="original" always writes the raw type.
         /// </summary>
         private void ProcessColumnType(StringBuilder sb, ColumnModal value)
@@ -396,7 +396,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
                     {
                         if (value.ReferenceTableName == null)
                         {
-                            string dataType = UseDataType.DateTypes.ContainsKey(value.ColumnType) ? UseDataType.DateTypes[value.ColumnType] : value.ColumnType;
+                            string dataType = UseDataType.DataTypes.ContainsKey(value.ColumnType) ? UseDataType.DataTypes[value.ColumnType] : value.ColumnType;
                             sb.Append(dataType);
                         }
                     }
@@ -414,7 +414,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
                 }
                 else
                 {
-                    string dataType = UseDataType.DateTypes.ContainsKey(value.ColumnType) ? UseDataType.DateTypes[value.ColumnType] : value.ColumnType;
+                    string dataType = UseDataType.DataTypes.ContainsKey(value.ColumnType) ? UseDataType.DataTypes[value.ColumnType] : value.ColumnType;
                     sb.Append(dataType);
                 }
             }

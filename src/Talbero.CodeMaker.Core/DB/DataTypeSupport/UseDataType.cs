@@ -8,7 +8,7 @@ namespace Talbero.CodeMaker.Core.DB.DataTypeSupport
     /// </summary>
     public class UseDataType
     {
-        private static IDictionary<string, string> m_dateTypes = new Dictionary<string, string>
+        private static IDictionary<string, string> m_dataTypes = new Dictionary<string, string>
         {
             { "System.Boolean", "bool" },
             { "System.Byte", "byte" },
@@ -25,11 +25,11 @@ namespace Talbero.CodeMaker.Core.DB.DataTypeSupport
             { "System.Object", "object" }
         };
 
-        public static IDictionary<string, string> DateTypes
+        public static IDictionary<string, string> DataTypes
         {
             get
             {
-                return m_dateTypes;
+                return m_dataTypes;
             }
         }
     }
