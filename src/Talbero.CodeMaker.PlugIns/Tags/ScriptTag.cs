@@ -91,8 +91,8 @@ namespace Talbero.CodeMaker.PlugIns.Tags
                     // Entries are "name:value" separated by ';'. Only the first ':' splits, so
                     // values may contain colons. An entry without ':' gives IndexOf -1 and
                     // Substring throws.
-                    int seperator = parameter.IndexOf(":");
-                    string[] parameterKV = new string[] { parameter.Substring(0, seperator), parameter.Substring(seperator + 1) };
+                    int separator = parameter.IndexOf(":");
+                    string[] parameterKV = new string[] { parameter.Substring(0, separator), parameter.Substring(separator + 1) };
                     if (StringUtil.IsTag(parameterKV[1]))
                     {
                         parameterKV[1] = valueTag.Process(parameterKV[1], value);

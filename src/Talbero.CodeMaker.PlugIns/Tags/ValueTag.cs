@@ -190,18 +190,18 @@ namespace Talbero.CodeMaker.PlugIns.Tags
             {
                 if (!Properties.ContainsKey(ATTR_NAME))
                     return;
-                string projectName = Properties[ATTR_NAME].ToLower();
+                string propertyName = Properties[ATTR_NAME].ToLower();
                 if (value is ColumnModal)
                 {
-                    DicProcessColumn[projectName](sb, value as ColumnModal);
+                    DicProcessColumn[propertyName](sb, value as ColumnModal);
                 }
                 else if (value is TableModal)
                 {
-                    DicProcessTable[projectName](sb, value as TableModal);
+                    DicProcessTable[propertyName](sb, value as TableModal);
                 }
                 else
                 {
-                    sb.Append(projectName);
+                    sb.Append(propertyName);
                 }
             }
             catch (Exception ex)
@@ -331,8 +331,8 @@ namespace Talbero.CodeMaker.PlugIns.Tags
         private void ProcessRulesCamel(StringBuilder sb, object value)
         {
             string str = sb.ToString();
-            string remove = str[0].ToString().ToLower();
-            str = str.Remove(0, 1).Insert(0, remove);
+            string first = str[0].ToString().ToLower();
+            str = str.Remove(0, 1).Insert(0, first);
             sb.Remove(0, sb.Length); sb.Append(str);
         }
         /// <summary>
@@ -342,8 +342,8 @@ namespace Talbero.CodeMaker.PlugIns.Tags
         private void ProcessRulesPascal(StringBuilder sb, object value)
         {
             string str = sb.ToString();
-            string remove = str[0].ToString().ToUpper();
-            str = str.Remove(0, 1).Insert(0, remove);
+            string first = str[0].ToString().ToUpper();
+            str = str.Remove(0, 1).Insert(0, first);
             sb.Remove(0, sb.Length); sb.Append(str);
         }
         /// <summary>

@@ -50,7 +50,7 @@ namespace Talbero.CodeMaker.PlugIns.Templates
                 fileName = null;
                 string tmpFileName;
 
-                string prefixTag;
+                string blockTag;
                 string templateLine;
                 string[] tags;
                 string tag;
@@ -110,9 +110,9 @@ namespace Talbero.CodeMaker.PlugIns.Templates
                         {
                             // The whole block, line breaks included, is the tag content. Lines
                             // inside it are not checked for tags one by one.
-                            prefixTag = bufferSb.ToString();
-                            processTagResult = ProcessTag(prefixTag, value, out tmpFileName);
-                            bufferSb = bufferSb.Replace(prefixTag, processTagResult);
+                            blockTag = bufferSb.ToString();
+                            processTagResult = ProcessTag(blockTag, value, out tmpFileName);
+                            bufferSb = bufferSb.Replace(blockTag, processTagResult);
                             // The block already ends with a line break, so AppendLine leaves one
                             // extra line break after it.
                             sb.AppendLine(bufferSb.ToString());

@@ -9,7 +9,7 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2000
     /// </summary>
     public class SQLServerPlugIn:IDBPlugInSupport
     {
-        private IDBUtility dbUtiltiy;
+        private IDBUtility dbUtility;
         private IDBSchema dbSchema;
 
         public string DatabaseType
@@ -21,11 +21,11 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2000
         {
             get
             {
-                if (dbUtiltiy == null)
+                if (dbUtility == null)
                 {
-                    dbUtiltiy = new SQLServerUtility();
+                    dbUtility = new SQLServerUtility();
                 }
-                return dbUtiltiy;
+                return dbUtility;
             }
         }
 

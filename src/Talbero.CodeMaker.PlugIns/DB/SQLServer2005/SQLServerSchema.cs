@@ -363,13 +363,13 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
                     SqlDataReader sdr = cmd.ExecuteReader();
                     while (sdr.Read())
                     {
-                        int columndId = Convert.ToInt32(sdr["colId"]);
+                        int columnId = Convert.ToInt32(sdr["colId"]);
                         ColumnModal model = new ColumnModal();
                         model.ColumnName = sdr["name"].ToString();
                         model.Length = Convert.ToInt32(sdr["length"]);
                         // IsNull is true for a nullable column, whose isnullable is 1.
                         model.IsNull = Convert.ToInt32(sdr["isnullable"]) == 0 ? false : true;
-                        columnLengthAndIsNull.Add(columndId, model);
+                        columnLengthAndIsNull.Add(columnId, model);
                     }
                     sdr.Close();
                 }
