@@ -25,8 +25,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
                 if (Properties.ContainsKey(ATTR_NAME))
                 {
                     ITag tag = new ValueTag();
-                    string str = tag.Process(Properties[ATTR_NAME], value);
-                    sbuilder.AppendLine(str);
+                    sbuilder.AppendLine(tag.Process(Properties[ATTR_NAME], value));
                 }
                 return sbuilder.ToString();
             }

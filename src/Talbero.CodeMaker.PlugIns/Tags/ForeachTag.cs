@@ -59,8 +59,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
                     return string.Empty;
                 this.InitProperties(lines[0]);
                 string contents = GetTagContents(lines);
-                string str = ProcessProperty(contents, value);
-                return str;
+                return ProcessProperty(contents, value);
             }
             catch (Exception ex)
             {

@@ -128,9 +128,7 @@ namespace Talbero.CodeMaker.PlugIns.Tags
         {
             try
             {
-                string str = null;
-                str = ProcessProperty(value);
-                return str;
+                return ProcessProperty(value);
             }
             catch (Exception ex)
             {

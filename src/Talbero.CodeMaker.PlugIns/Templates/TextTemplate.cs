@@ -51,13 +51,10 @@ namespace Talbero.CodeMaker.PlugIns.Templates
                 string tmpFileName;
 
                 string blockTag;
-                string templateLine;
                 string[] tags;
-                string tag;
                 string processTagResult;
-                foreach (string item in templateLines)
+                foreach (string templateLine in templateLines)
                 {
-                    templateLine = item;
                     // An empty buffer means no multi-line block is open.
                     if (bufferSb.Length == 0)
                     {
@@ -66,9 +63,8 @@ namespace Talbero.CodeMaker.PlugIns.Templates
                             bufferSb.AppendLine(templateLine);
                             tags = GetTags(templateLine);
                             bool lineBreakRemoved = false;
-                            foreach (string tmpTag in tags)
+                            foreach (string tag in tags)
                             {
-                                tag = tmpTag;
                                 processTagResult = ProcessTag(tag, value, out tmpFileName);
 
                                 if (tmpFileName != null)

@@ -56,9 +56,7 @@ namespace Talbero.CodeMaker.PlugIns.Util
         /// </summary>
         private static ScriptScope CreateNewScriptScope()
         {
-            ScriptScope scope=ScriptEngine.CreateScope();
-            return scope;
-            
+            return ScriptEngine.CreateScope();
         }
         public void AddVariable(string key, object value)
         {

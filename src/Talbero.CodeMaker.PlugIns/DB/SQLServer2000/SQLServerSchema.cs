@@ -81,7 +81,7 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2000
                 conn.ChangeDatabase(databaseName);
                 SqlCommand cmd = new SqlCommand(sql, conn);
                 SqlDataReader reader = cmd.ExecuteReader();
-                object tableDescription = null;
+                string tableDescription = null;
                 TableModal table;
                 while (reader.Read())
                 {
@@ -92,7 +92,7 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2000
                     table.DatabaseName = databaseName;
                     // This runs on a separate connection while this reader is still open.
                     tableDescription = GetTableDescription(databaseName, table.TableName);
-                    table.TableDescription = tableDescription == null ? null : tableDescription.ToString();
+                    table.TableDescription = tableDescription;
                     list.Add(
                         table.TableName,
                         table

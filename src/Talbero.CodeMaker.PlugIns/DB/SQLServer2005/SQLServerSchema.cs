@@ -110,7 +110,7 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
                         // open, so a database with N tables costs N extra round trips.
                         tableDescription = GetTableDescription(databaseName,model.TableName);
                         //表描述
-                        model.TableDescription = tableDescription != null ?tableDescription.ToString() : null;
+                        model.TableDescription = tableDescription;
                         resultSet.Add(model.TableName, model);
                     }
                     sdr.Close();
@@ -368,7 +368,7 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2005
                         model.ColumnName = sdr["name"].ToString();
                         model.Length = Convert.ToInt32(sdr["length"]);
                         // IsNull is true for a nullable column, whose isnullable is 1.
-                        model.IsNull = Convert.ToInt32(sdr["isnullable"]) == 0 ? false : true;
+                        model.IsNull = Convert.ToInt32(sdr["isnullable"]) != 0;
                         columnLengthAndIsNull.Add(columnId, model);
                     }
                     sdr.Close();
