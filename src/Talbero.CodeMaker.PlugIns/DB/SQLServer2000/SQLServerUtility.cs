@@ -14,7 +14,7 @@ namespace Talbero.CodeMaker.PlugIns.DB.SQLServer2000
     {
         private static string m_ConnectionString = null;
 
-        #region IDBConnection 成员
+        #region IDBUtility 成员
 
         public string ConnectionString
         {
